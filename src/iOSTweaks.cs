@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class iOSTweaks : MonoBehaviour
+{
+    public GameObject[] disableGameObjects;
+    public GameObject[] enableGameObject;
+
+}
