@@ -63,6 +63,8 @@ public class TooglesHandler : MonoBehaviour
 
     public void Selected(Selector sSelected)
     {
+        foreach (var s in FindObjectsOfType<Selector>().Where(t => t.MainType == sSelected.MainType))
+            s.SetSelect(s == sSelected);
     }
 
     // Update is called once per frame
