@@ -143,7 +143,7 @@ public static class Scenes
 
         var tools = Btn("Tools", root.transform, "tools_closed");
         var share = Btn("ShareButton", root.transform, "share");
-        var shareHandler = share.gameObject.AddComponent<BtnShare>();
+        var shareHandler = Obj("Sharing", root.transform).AddComponent<BtnShare>();
         shareHandler.ShareButton = share;
         shareHandler.gameEndedShareButton = shareEnd;
         shareHandler.listobj = new List<GameObject> { share.gameObject, tools.gameObject };
@@ -172,7 +172,8 @@ public static class Scenes
 
     /// <summary>
     /// A hand template: palm y 50..200 and five fingers up to y 800 (x 300..380, 420..500, 540..620,
-    /// 660..740, 780..860), with the six gap zones 1p..6p beside and between the fingers, y 200..800.
+    /// 660..740, 780..860), with the six gap zones 1p..6p beside and between the fingers, y 200..800:
+    /// 1p from x 200 and 6p to x 1060, past the 250..1000 band that AddScores scores.
     /// </summary>
     static handhandler Hand(string name, hType type, bool locked, bool withNails)
     {
@@ -181,11 +182,11 @@ public static class Scenes
         var outline = new List<Vector2> { new Vector2(300, 50) };
         for (var f = 4; f >= 0; f--)
         {
-            float left = 300 + f * 120, right = left + 80;
+            float fingerLeft = 300 + f * 120, fingerRight = fingerLeft + 80;
             outline.AddRange(new[]
             {
-                new Vector2(right, f == 4 ? 50 : 200), new Vector2(right, 800), new Vector2(left, 800),
-                new Vector2(left, 200)
+                new Vector2(fingerRight, f == 4 ? 50 : 200), new Vector2(fingerRight, 800),
+                new Vector2(fingerLeft, 800), new Vector2(fingerLeft, 200)
             });
         }
 
@@ -193,10 +194,10 @@ public static class Scenes
         var hand = go.AddComponent<handhandler>();
         hand.nodaImages = Obj("ZoneImages", go.transform);
         hand.listHandZones = new List<colliderClassificationFromHandZones>();
-        float[] left2 = { 250, 380, 500, 620, 740, 860 }, width = { 50, 40, 40, 40, 40, 140 };
+        float[] left = { 200, 380, 500, 620, 740, 860 }, width = { 100, 40, 40, 40, 40, 200 };
         for (var i = 0; i < 6; i++)
         {
-            var x = left2[i] + width[i] / 2;
+            var x = left[i] + width[i] / 2;
             var box = Obj("zone" + (i + 1) + "p", go.transform, x, 500, width[i], 600).AddComponent<BoxCollider2D>();
             box.size = new Vector2(width[i], 600);
             hand.listHandZones.Add(new colliderClassificationFromHandZones
