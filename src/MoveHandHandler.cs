@@ -2,8 +2,8 @@ using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// Moves the object that holds the hands; its tweens pause with the game and it goes back to where it
-/// started when a hand is shown.
+/// Handles the movement of the object that holds the hands: its tweens pause and resume with the game,
+/// and showing a hand puts it back where it started.
 /// </summary>
 public class MoveHandHandler : MonoBehaviour
 {

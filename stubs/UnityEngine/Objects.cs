@@ -86,7 +86,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic |
                                               BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly ||
+                    if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly ||
                         !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
                     if (TryCopy(f.GetValue(from), f.FieldType, map, out var value)) f.SetValue(to, value);
                 }
@@ -141,8 +141,6 @@ namespace UnityEngine
 
         public bool activeInHierarchy =>
             activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-
-        internal override bool IsDestroyed => destroyed;
 
         public void SetActive(bool value)
         {
