@@ -22,7 +22,6 @@ namespace UnityEngine
 
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x}, {y})";
     }
 
     public struct Vector3
@@ -41,8 +40,6 @@ namespace UnityEngine
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) =>
             new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-
-        public override string ToString() => $"({x}, {y}, {z})";
     }
 
     public struct Rect
@@ -128,14 +125,13 @@ namespace UnityEngine
 
     public abstract class Collider2D : Component
     {
-        public Vector2 offset;
 
         /// <summary>The world point taken into the collider's local space through its parents.</summary>
         public bool OverlapPoint(Vector2 point)
         {
             var p = transform.position;
             var s = transform.lossyScale;
-            return Contains(new Vector2((point.x - p.x) / s.x - offset.x, (point.y - p.y) / s.y - offset.y));
+            return Contains(new Vector2((point.x - p.x) / s.x, (point.y - p.y) / s.y));
         }
 
         internal abstract bool Contains(Vector2 p);
@@ -237,7 +233,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape
     }
 
@@ -293,8 +288,7 @@ namespace UnityEngine
 
     public enum UserAuthorization
     {
-        WebCam,
-        Microphone
+        WebCam
     }
 
     public static class Application
