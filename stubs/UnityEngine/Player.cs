@@ -81,7 +81,8 @@ namespace UnityEngine
         public static int Scene { get; private set; } = -1;
         public static bool QuitRequested { get; internal set; }
         public static string DataPath = System.IO.Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "knife-game");
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
+                Environment.SpecialFolderOption.Create), "knife-game");
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
