@@ -52,6 +52,11 @@ public class BtnShare : MonoBehaviour
         float shareWidth = Screen.width;
         float shareHeight = Screen.height;
 
+        // The texture of an earlier press is released before the new one replaces it.
+        if (tex != null)
+        {
+            Destroy(tex);
+        }
         tex = new Texture2D((int)shareWidth,(int)shareHeight,TextureFormat.RGB24,false);
         tex.ReadPixels(new Rect(0, 0, shareWidth, shareHeight), 0, 0);
         tex.Apply();

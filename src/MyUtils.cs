@@ -21,14 +21,14 @@ public static class MyUtils
     }
 
     /// <summary>
-    /// Every source needs a clip assigned when this runs; returns null when no name matches.
+    /// Sources without a clip are skipped; returns null when no name matches.
     /// </summary>
     public static AudioSource GetElementAtName(this ICollection<AudioSource> list, string name)
     {
         if (list.Count < 1)
             return null;
 
-        return list.FirstOrDefault(s => s.clip.name == name);
+        return list.FirstOrDefault(s => s.clip != null && s.clip.name == name);
     }
 
     public static AudioSource GetEmptySrc(this ICollection<AudioSource> list)

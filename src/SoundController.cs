@@ -122,7 +122,7 @@ public class SoundController : MonoBehaviour
     {
         foreach (var s in src.Where(s => s!= null))
         {
-            if (s.clip.name != clipName)
+            if (s.clip == null || s.clip.name != clipName)
             {
                 s.Stop();
             }

@@ -140,7 +140,7 @@ public class gameController : MonoBehaviour
 
     public void ResetGameStats()
     {
-        health = 3;
+        health = GlobalStats.GlobalObserver.inst.healthLimit;
         TimeGame = GlobalStats.GlobalObserver.inst.actualType.tymeInSeconds;
     }
 
@@ -159,7 +159,7 @@ public class gameController : MonoBehaviour
                 PerentTransform.rect.height + PerentTransform.rect.height / 10);
         }
 
-        // healthLimit replaces the start value of 3; ResetGameStats still resets health to 3.
+        // healthLimit replaces the start value of 3, as it does in ResetGameStats.
         health = GlobalStats.GlobalObserver.inst.healthLimit;
         InstrumentRect.gameObject.SetActive(true);
         InstrumentRect.GetComponent<Image>().sprite = spInstr;

@@ -38,6 +38,8 @@ public class JobTests
         Assert.Equal("sound_off", Sprite("Sound"));
         g.Click("Sound");
         Assert.Equal("sound_on", Sprite("Sound"));
+        SoundController.Instance.src.Insert(0, SoundController.Instance.gameObject.AddComponent<AudioSource>());
+        Assert.Contains("sound click volume 1", g.Click("More"));
     }
 
     [Fact]
@@ -258,7 +260,10 @@ public class JobTests
         PlayerPrefs.SetInt("HandBlack", 1);
         g.Click("HandButton");
         g.Click("HandButton");
+        GlobalObserver.inst.healthLimit = 5;
         g.Click("handcall(Clone)#2");
+        GlobalObserver.inst.healthLimit = 3;
+        Assert.Equal("5", Text("LivesText"));
         Assert.True(Shown("HandBlack(Clone)"));
         Assert.False(Shown("HandWhite(Clone)"));
         Assert.False(Shown("NailsButton"));
@@ -434,7 +439,7 @@ public class JobTests
         Share.inst.OnShareSimpleText("hello");
         Share.inst.OnShareTextWithAudio("listen", audio);
         g.Wait(0.5f);
-        Assert.Contains("activity started: (action android.intent.action.SEND, type image/*, extras " +
+        Assert.Contains("activity started: (action android.intent.action.SEND, type text/plain, extras " +
                         "android.intent.extra.TEXT=hello)", g.Out);
         Assert.Contains("activity started: (action android.intent.action.SEND, type audio/*, extras " +
                         $"android.intent.extra.TEXT=listen, android.intent.extra.STREAM=file://{audio})", g.Out);

@@ -28,7 +28,12 @@ namespace UnityEngine
 
         static Object Alive(Object o) => ReferenceEquals(o, null) || o.IsDestroyed ? null : o;
 
-        public static void Destroy(Object obj) => Player.destroyQueue.Add((GameObject) obj);
+        /// <summary>A game object goes at the frame's end; any other object (a texture) at once.</summary>
+        public static void Destroy(Object obj)
+        {
+            if (obj is GameObject g) Player.destroyQueue.Add(g);
+            else obj.destroyed = true;
+        }
 
         public static void DontDestroyOnLoad(Object target)
         {
