@@ -32,9 +32,9 @@ public class handhandler : MonoBehaviour
 		{
 			Destroy(image.gameObject);
 		}
-		foreach (Image image2 in gameController.inst.PerentTransform.GetComponentsInChildren<Image>())
+		foreach (Image image in gameController.inst.PerentTransform.GetComponentsInChildren<Image>())
 		{
-			Destroy(image2.gameObject);
+			Destroy(image.gameObject);
 		}
 		gameController.inst.ResetGameStats();
 	}
@@ -51,12 +51,12 @@ public class handhandler : MonoBehaviour
 	{
 		// Chooses among zones whose image is off, so the lit zone moves somewhere new; the choice
 		// is made before every zone is turned off.
-		colliderClassificationFromHandZones colliderClassificationFromHandZones = MyUtils.RandomElement(listHandZones.Where((colliderClassificationFromHandZones t) => !t.zoneImage.gameObject.activeSelf).ToList());
+		colliderClassificationFromHandZones newZone = MyUtils.RandomElement(listHandZones.Where((colliderClassificationFromHandZones t) => !t.zoneImage.gameObject.activeSelf).ToList());
 		foreach (colliderClassificationFromHandZones item in listHandZones)
 		{
 			item.SEtActiveZone(false);
 		}
-		colliderClassificationFromHandZones.SEtActiveZone(true);
+		newZone.SEtActiveZone(true);
 	}
 
 	/// <summary>
@@ -67,8 +67,8 @@ public class handhandler : MonoBehaviour
 		bool result = false;
 		foreach (colliderClassificationFromHandZones listHandZone in listHandZones)
 		{
-			var flag = IsRaycastLocationValid(screenPos, eventCamera, listHandZone.collider);
-			if (!flag)
+			var inZone = IsRaycastLocationValid(screenPos, eventCamera, listHandZone.collider);
+			if (!inZone)
 			{
 				listHandZone.isLast = false;
 			}
@@ -121,19 +121,19 @@ public class handhandler : MonoBehaviour
 		{
 			rectTransform = mCollider.GetComponent<RectTransform>();
 		}
-		bool flag = RectTransformUtility.ScreenPointToWorldPointInRectangle(rectTransform, screenPos, eventCamera, out var worldPoint);
-		if (flag)
+		bool hit = RectTransformUtility.ScreenPointToWorldPointInRectangle(rectTransform, screenPos, eventCamera, out var worldPoint);
+		if (hit)
 		{
-			flag = mCollider.OverlapPoint(worldPoint);
+			hit = mCollider.OverlapPoint(worldPoint);
 		}
-		return flag;
+		return hit;
 	}
 
 	public bool getvalidezone(Vector2 screenPos, Camera eventCamera)
 	{
 		if (!gameController.inst.isZoneImage)
 		{
-			return getValideStaiclaZOnes(screenPos, eventCamera);
+			return getValideStaticZones(screenPos, eventCamera);
 		}
 		return getValideImageZone(screenPos, eventCamera);
 	}
@@ -143,31 +143,31 @@ public class handhandler : MonoBehaviour
 	/// </summary>
 	public int getvalidezonename(Vector2 screenPos, Camera eventCamera)
 	{
-		var num = -1;
+		var zoneIndex = -1;
 		for (var i = 0; i < listHandZones.Count; i++)
 		{
-			var flag = IsRaycastLocationValid(screenPos, eventCamera, listHandZones[i].collider);
-			if (!flag)
+			var inZone = IsRaycastLocationValid(screenPos, eventCamera, listHandZones[i].collider);
+			if (!inZone)
 			{
 				continue;
 			}
-			num = i;
+			zoneIndex = i;
 			break;
 		}
-		return num;
+		return zoneIndex;
 	}
 
 	/// <summary>
 	/// Scores only when a zone is first entered; isLast blocks repeat scoring until the point
 	/// leaves that zone.
 	/// </summary>
-	private bool getValideStaiclaZOnes(Vector2 screenPos, Camera eventCamera)
+	private bool getValideStaticZones(Vector2 screenPos, Camera eventCamera)
 	{
 		bool result = false;
 		foreach (colliderClassificationFromHandZones listHandZone in listHandZones)
 		{
-			var flag = IsRaycastLocationValid(screenPos, eventCamera, listHandZone.collider);
-			if (!flag)
+			var inZone = IsRaycastLocationValid(screenPos, eventCamera, listHandZone.collider);
+			if (!inZone)
 			{
 				listHandZone.isLast = false;
 			}
@@ -186,16 +186,14 @@ public class handhandler : MonoBehaviour
 	/// </summary>
 	public void CalculateOrientation()
 	{
-		if (!(_rectTransform == null) && !(checkrect == null))
+		if (_rectTransform != null && checkrect != null)
 		{
-			float width = _rectTransform.rect.width;
 			float height = _rectTransform.rect.height;
-			float width2 = checkrect.rect.width;
-			float height2 = checkrect.rect.height;
-			float num = height2 / (height * 0.8f);
-			if (num <= 1f)
+			float parentHeight = checkrect.rect.height;
+			float scale = parentHeight / (height * 0.8f);
+			if (scale <= 1f)
 			{
-				_rectTransform.localScale = new Vector3(num, num);
+				_rectTransform.localScale = new Vector3(scale, scale);
 			}
 		}
 	}
