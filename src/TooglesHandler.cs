@@ -52,7 +52,7 @@ public class TooglesHandler : MonoBehaviour
         var elSel = listGameTypeButtons.FirstOrDefault(t => t.thisSelectorType == _type);
         if (elSel != null) elSel.SetSelectionParams(true);
 
-        var elUnSel = listGameTypeButtons.FirstOrDefault(t => !(t.thisSelectorType == _type));
+        var elUnSel = listGameTypeButtons.FirstOrDefault(t => t.thisSelectorType != _type);
         if (elUnSel != null) elUnSel.SetSelectionParams(false);
 
 

@@ -33,7 +33,7 @@ public class handcall : MonoBehaviour
 			// Locked hands are unlocked only through the ad popup, never with coins.
 			if (isHand)
 			{
-				popup.inst.InitializeHand(base.gameObject);
+				popup.inst.InitializeHand(gameObject);
 			}
 			else
 			{
@@ -89,12 +89,12 @@ public class handcall : MonoBehaviour
 			}
 			else if (source.FirstOrDefault((handcall t) => t.callInfo.needClear) != null)
 			{
-				foreach (handcall item2 in from t in source
+				foreach (handcall item in from t in source
 					where t.callInfo.needClear
 					select t)
 				{
-					item2.callInfo.handObj.SetActive(false);
-					item2.callInfo.isActive = false;
+					item.callInfo.handObj.SetActive(false);
+					item.callInfo.isActive = false;
 				}
 			}
 
@@ -116,8 +116,8 @@ public class handcall : MonoBehaviour
 	{
 		if (PlayerPrefs.HasKey(name))
 		{
-			int @int = PlayerPrefs.GetInt(name);
-			callInfo.isLock = @int == 0;
+			int lockSettings = PlayerPrefs.GetInt(name);
+			callInfo.isLock = lockSettings == 0;
 		}
 		else
 		{

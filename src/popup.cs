@@ -95,7 +95,7 @@ public class popup : MonoBehaviour
 	{
 		SoundController.Instance.Play("click", false);
 		TypePopUp = typePopUpText;
-		tempName = base.name;
+		tempName = name;
 		switch (typePopUpText)
 		{
 			case popUpText.popup_add:
