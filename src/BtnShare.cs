@@ -49,16 +49,13 @@ public class BtnShare : MonoBehaviour
         // objects in listobj already hidden.
         yield return new WaitForEndOfFrame();
 
-        float shareWidth = Screen.width;
-        float shareHeight = Screen.height;
-
         // The texture of an earlier press is released before the new one replaces it.
         if (tex != null)
         {
             Destroy(tex);
         }
-        tex = new Texture2D((int)shareWidth,(int)shareHeight,TextureFormat.RGB24,false);
-        tex.ReadPixels(new Rect(0, 0, shareWidth, shareHeight), 0, 0);
+        tex = new Texture2D(Screen.width,Screen.height,TextureFormat.RGB24,false);
+        tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         tex.Apply();
         // Objects hidden before the capture are shown again only after the pixels are copied.
         foreach (var ls in listobj)

@@ -92,7 +92,7 @@ public class SoundAndVibroControl : MonoBehaviour
         setSpSound(SoundController.Instance.muteSound);
         // Read only for its side effects: it sets the vibration sprite and creates the key on
         // first run.
-        var ss = muteVibro;
+        _ = muteVibro;
         health.onClick.AddListener(() => { AddHealth(); });
         vibro.onClick.AddListener(() =>
         {

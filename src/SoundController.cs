@@ -52,7 +52,7 @@ public class SoundController : MonoBehaviour
             init();
             Mute(muteSound);
 
-            var co = StartCoroutine(resourcesLoaderInSC());
+            StartCoroutine(resourcesLoaderInSC());
         }
         else
         {
@@ -66,10 +66,10 @@ public class SoundController : MonoBehaviour
         // muted and stopped along with the new ones.
         foreach (var cli in clip.Where(cli => cli != null))
         {
-            var gm = this.gameObject.AddComponent<AudioSource>();
-            gm.playOnAwake = false;
-            gm.clip = cli;
-            src.Add(gm);
+            var source = this.gameObject.AddComponent<AudioSource>();
+            source.playOnAwake = false;
+            source.clip = cli;
+            src.Add(source);
         }
     }
 

@@ -101,12 +101,12 @@ public class gameController : MonoBehaviour
     {
         inst = this;
         int i = 3;
-        foreach (var VARIABLE in objectSever.Instance.HandlList)
+        foreach (var handPrefab in objectSever.Instance.HandlList)
         {
-            var j = Instantiate(VARIABLE.gameObject, GetComponent<RectTransform>());
-            j.GetComponent<RectTransform>().SetSiblingIndex(i);
+            var hand = Instantiate(handPrefab.gameObject, GetComponent<RectTransform>());
+            hand.GetComponent<RectTransform>().SetSiblingIndex(i);
             i += 1;
-            handList.Add(j.GetComponent<handhandler>());
+            handList.Add(hand.GetComponent<handhandler>());
         }
 
         actualHand = handList[GlobalStats.GlobalObserver.inst.handNumber];
@@ -275,8 +275,7 @@ public class gameController : MonoBehaviour
         {
             InstrumentRect.localPosition = new Vector3(x,
                 PerentTransform.rect.height + PerentTransform.rect.height / 10);
-            var t = 0.2f;
-            InstrumentRect.DOLocalMoveY(y, t).OnComplete(() =>
+            InstrumentRect.DOLocalMoveY(y, 0.2f).OnComplete(() =>
             {
                 // The round can end during the 0.2 s fall, so this is checked again before any
                 // score or life changes.
@@ -364,8 +363,7 @@ public class gameController : MonoBehaviour
             // A zero-length move, used only so the rotation is chained in its callback.
             InstrumentRect.DOLocalMoveX(x + InstrumentRect.rect.height, 0).OnComplete(() =>
             {
-                var t = .1f;
-                InstrumentRect.DOLocalRotate(new Vector3(0, 0, -90), t).OnComplete(() =>
+                InstrumentRect.DOLocalRotate(new Vector3(0, 0, -90), .1f).OnComplete(() =>
                 {
                     if (gameStarted)
                     {
