@@ -72,9 +72,8 @@ public class Selector : MonoBehaviour,IPointerDownHandler,IPointerUpHandler
                     GlobalObserver.inst.handNumber = numberBag;
                     break;
                 case typeB.knife:
-                    // The knife choice is written to bearNumber, which is saved under
-                    // "knifeNumber".
-                    GlobalObserver.inst.bearNumber = numberBag;
+                    // The knife choice is saved under "knifeNumber".
+                    GlobalObserver.inst.knifeNumber = numberBag;
                     break;
                 default:
                     // Only hand and knife types can be selected; any other type throws.

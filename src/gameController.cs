@@ -70,17 +70,17 @@ public class gameController : MonoBehaviour
     }
 
     /// <summary>
-    /// These lookups index missSplash by bearNumber, so missSplash needs an entry for every
-    /// selectable bear.
+    /// These lookups index missSplash by knifeNumber, so missSplash needs an entry for every
+    /// selectable knife.
     /// </summary>
     private Sprite spInstr
     {
-        get { return missSplash[GlobalStats.GlobalObserver.inst.bearNumber].instrSprite; }
+        get { return missSplash[GlobalStats.GlobalObserver.inst.knifeNumber].instrSprite; }
     }
 
     private List<Sprite> massSplashActual
     {
-        get { return missSplash[GlobalStats.GlobalObserver.inst.bearNumber].spSplash; }
+        get { return missSplash[GlobalStats.GlobalObserver.inst.knifeNumber].spSplash; }
     }
 
     private Sprite spMiss
@@ -90,7 +90,7 @@ public class gameController : MonoBehaviour
 
     private AudioClip Missclip
     {
-        get { return missSplash[GlobalStats.GlobalObserver.inst.bearNumber].clip; }
+        get { return missSplash[GlobalStats.GlobalObserver.inst.knifeNumber].clip; }
     }
 
     /// <summary>
@@ -146,9 +146,9 @@ public class gameController : MonoBehaviour
 
     private void Start()
     {
-        // For bearNumber 4 the hammer replaces the inspector's instrument and starts out off
+        // For knifeNumber 4 the hammer replaces the inspector's instrument and starts out off
         // screen to the right.
-        if (GlobalStats.GlobalObserver.inst.bearNumber == 4)
+        if (GlobalStats.GlobalObserver.inst.knifeNumber == 4)
         {
             InstrumentRect = HammeRectTransform;
             InstrumentRect.DOLocalMoveX(PerentTransform.rect.width + InstrumentRect.rect.height + 100, 0.001f);
@@ -269,9 +269,9 @@ public class gameController : MonoBehaviour
         var yM = Input.mousePosition.y;
         var x = mathPosition(Screen.width, Input.mousePosition.x, PerentTransform.rect.width);
         var y = mathPosition(Screen.height, Input.mousePosition.y, PerentTransform.rect.height);
-        // Only bearNumber 4 swings in from the right side. Every other value drops the tool from
+        // Only knifeNumber 4 swings in from the right side. Every other value drops the tool from
         // above.
-        if (GlobalStats.GlobalObserver.inst.bearNumber != 4)
+        if (GlobalStats.GlobalObserver.inst.knifeNumber != 4)
         {
             InstrumentRect.localPosition = new Vector3(x,
                 PerentTransform.rect.height + PerentTransform.rect.height / 10);
@@ -325,16 +325,16 @@ public class gameController : MonoBehaviour
 
                         obj.GetComponent<Image>().sprite = spMiss;
                         obj.GetComponent<RectTransform>().eulerAngles = new Vector3(0, 0, Random.Range(0, 360));
-                        // Miss splash scale depends on bearNumber: 0.5 for 1, 3, 4 and 7, 0.9 for
+                        // Miss splash scale depends on knifeNumber: 0.5 for 1, 3, 4 and 7, 0.9 for
                         // 5, and 1.2 otherwise.
-                        if (GlobalStats.GlobalObserver.inst.bearNumber == 1 ||
-                            GlobalStats.GlobalObserver.inst.bearNumber == 3 ||
-                            GlobalStats.GlobalObserver.inst.bearNumber == 4 ||
-                            GlobalStats.GlobalObserver.inst.bearNumber == 7)
+                        if (GlobalStats.GlobalObserver.inst.knifeNumber == 1 ||
+                            GlobalStats.GlobalObserver.inst.knifeNumber == 3 ||
+                            GlobalStats.GlobalObserver.inst.knifeNumber == 4 ||
+                            GlobalStats.GlobalObserver.inst.knifeNumber == 7)
                         {
                             obj.GetComponent<RectTransform>().localScale = new Vector3(.5f, .5f, 1);
                         }
-                        else if (GlobalStats.GlobalObserver.inst.bearNumber == 5)
+                        else if (GlobalStats.GlobalObserver.inst.knifeNumber == 5)
                         {
                             obj.GetComponent<RectTransform>().localScale = new Vector3(.9f, .9f, 1);
                         }

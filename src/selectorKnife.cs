@@ -131,10 +131,10 @@ public class SelectorKnife : MonoBehaviour
         knifeImage.sprite = GetKnifeSelector.spThis;
         Unlocker(GetKnifeSelector.unlockName);
         // Only an unlocked knife becomes the equipped one. Browsing onto a locked knife keeps the
-        // previous bearNumber.
+        // previous knifeNumber.
         if (!GetKnifeSelector.isLock)
         {
-            GlobalObserver.inst.bearNumber = GetKnifeSelector.knifeNumber;
+            GlobalObserver.inst.knifeNumber = GetKnifeSelector.knifeNumber;
         }
 
         priceText.text = GetKnifeSelector.priceUnlock.ToString();
@@ -166,7 +166,7 @@ public class SelectorKnife : MonoBehaviour
                                            (GetKnifeSelector.LockTypeKnife == LockTypeKnife.mony));
             if (!GetKnifeSelector.isLock)
             {
-                GlobalObserver.inst.bearNumber = GetKnifeSelector.knifeNumber;
+                GlobalObserver.inst.knifeNumber = GetKnifeSelector.knifeNumber;
             }
         }
     }

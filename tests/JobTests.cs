@@ -54,15 +54,15 @@ public class JobTests
         Assert.True(Shown("KnifeLock"));
         Assert.Equal("lock_ads", Sprite("LockIcon"));
         Assert.False(Shown("KnifePrice"));
-        Assert.Equal(2, GlobalObserver.inst.bearNumber);
+        Assert.Equal(2, GlobalObserver.inst.knifeNumber);
         g.Click("Right");
         g.Click("Right");
         Assert.Equal("knife_0", Sprite("Knife"));
-        Assert.Equal(0, GlobalObserver.inst.bearNumber);
+        Assert.Equal(0, GlobalObserver.inst.knifeNumber);
         g.Click("Right");
         g.Click("Right");
         Assert.Equal("25", Text("KnifePrice"));
-        Assert.Equal(4, GlobalObserver.inst.bearNumber);
+        Assert.Equal(4, GlobalObserver.inst.knifeNumber);
         g.Restart();
         g.Click("Play");
         Assert.Equal("knife_1", Sprite("Knife"));
@@ -80,7 +80,7 @@ public class JobTests
         g.Click("Yes");
         Assert.Equal(75, Coins);
         Assert.Equal("1", Pref("knife_1"));
-        Assert.Equal(1, GlobalObserver.inst.bearNumber);
+        Assert.Equal(1, GlobalObserver.inst.knifeNumber);
         Assert.False(Shown("KnifeLock"));
         Assert.False(Shown("PopupPanel"));
         Coins = 10;
@@ -102,7 +102,7 @@ public class JobTests
         Assert.Contains(RewardedAd, g.Click("Yes"));
         Assert.Equal("1", Pref("knife_5"));
         Assert.False(Shown("KnifeLock"));
-        Assert.Equal(5, GlobalObserver.inst.bearNumber);
+        Assert.Equal(5, GlobalObserver.inst.knifeNumber);
     }
 
     [Fact]

@@ -158,7 +158,7 @@ public class RuleTests
         Assert.False(Shown("ShopHand1Selected"));
         g.Click("Left");
         Assert.False(Shown("KnifeLock"));
-        Assert.Equal(7, GlobalObserver.inst.bearNumber);
+        Assert.Equal(7, GlobalObserver.inst.knifeNumber);
     }
 
     [Fact]

@@ -86,7 +86,7 @@ namespace GlobalStats
             }
         }
 
-        public int bearNumber
+        public int knifeNumber
         {
             get
             {
